@@ -1,0 +1,43 @@
+using ONLINESHOP.Models;
+using System.Web;
+using System.Web.Mvc;
+
+namespace ONLINESHOP.Controllers
+{
+    public class AdminController : Controller
+    {
+        // GET: /Admin/
+        Idatabase1 obj;
+        storedataEntities2 db = new storedataEntities2();
+        public AdminController(Idatabase1 dep)
+        {
+            obj = dep;
+        }
+        public ActionResult registration()
+        {
+            return View();
+        }
+        [HttpPost]
+        public ActionResult registration1(User u)
+        {
+            obj.updation(u);
+            return RedirectToAction("registration");
+        }
+
+
+
+        public ActionResult updation()
+        {
+            return View();
+        }
+
+        [HttpPost]
+        public ActionResult AddNewProduct(phone p)
+        {
+
+           System.Web.HttpPostedFileBase file= Request.Files[0];
+           obj.AddnewProduct(p, file);
+            return RedirectToAction("updation");
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using ONLINESHOP.Models;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+
+namespace ONLINESHOP.Controllers
+{
+    public class CatagoryController : Controller
+    {
+        // GET: /Catagory/
+        Idatabase1 obj;
+        storedataEntities2  db = new storedataEntities2();
+
+        public CatagoryController(Idatabase1 dep)
+        {
+            obj = dep;
+        }
+        public ActionResult OppO()
+        {
+            return View();
+        }
+
+        public ActionResult AddToCart(string pid,string uid)
+        {
+            using (var db = new storedataEntities2())
+            {
+                Cart c = new Cart();
+                c.Pid = int.Parse(pid);
+                c.Uid= int.Parse(uid);
+                db.Carts.Add(c);
+                db.SaveChanges();
+            }   
+
+
+             return RedirectToAction("index");
+        }
+        public ActionResult OppOadd(phone u)
+        {
+            
+          
+            return RedirectToAction("index");
+        }
+        
+        public ActionResult iphone()
+        {
+            var res = from y in db.phones where y.company == "iphone" select y;
+            List<phone> p = res.ToList();
+            return View(p);
+         }
+        public ActionResult htc()
+        {
+            return View();
+        }
+        public ActionResult blackberry()
+        {
+            return View();
+        }
+
+        public ActionResult Samsung()
+        {
+            return View();
+        }
+
+        public ActionResult Motorolla()
+        {
+            return View();
+        }
+    }
+}

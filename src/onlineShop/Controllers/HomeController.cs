@@ -1,0 +1,71 @@
+using ONLINESHOP.Models;
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+
+namespace ONLINESHOP.Controllers
+{
+    public class HomeController : Controller
+    {
+        // GET: /Home/
+        Idatabase1 obj1;
+        storedataEntities2 db = new storedataEntities2();
+        public HomeController(Idatabase1 dep)
+        {
+            obj1 = dep;
+        }
+
+        public ViewResult Index()
+        {
+            return View();
+        }
+
+        public ViewResult About()
+        {
+            return View();
+        }
+
+        public ViewResult Login()
+        {
+            return View();
+        }
+
+        public JsonResult validEmail(string email)
+        {
+            bool p = obj1.checkValidEmail(email);
+            return Json(p, JsonRequestBehavior.AllowGet);
+        }
+        [HttpPost]
+        public ActionResult Login1(User u)
+        {
+            bool p = obj1.loginvalidation(u);
+            if (p)
+            {
+                using (var db = new storedataEntities2())
+                {
+                    User Username = db.Users.First(x => x.Email == u.Email);
+
+                    Session["name"] = Username.Name;
+                    Session["Id"] = Username.Id;
+                }
+
+                return RedirectToAction("index");
+
+            }
+            return RedirectToAction("index");
+
+        }
+
+        public ActionResult logout()
+        {
+            Session["name"] = null;
+            return RedirectToAction("index");
+        }
+
+        public ViewResult Contact()
+        {
+            return View();
+        }
+    }
+}
