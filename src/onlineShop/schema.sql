@@ -1,0 +1,28 @@
+-- The web shop's tables (connection string storedataEntities2 in Web.config).
+CREATE TABLE IF NOT EXISTS Users (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(100),
+  Email VARCHAR(100),
+  Password VARCHAR(100),
+  Type VARCHAR(20)
+);
+CREATE TABLE IF NOT EXISTS phones (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  company VARCHAR(50),
+  price INT NULL,
+  model VARCHAR(100),
+  path VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS Carts (
+  CId INT AUTO_INCREMENT PRIMARY KEY,
+  Pid INT NULL REFERENCES phones(Id),
+  Uid INT NULL REFERENCES Users(Id),
+  quantity INT NULL
+);
+CREATE TABLE IF NOT EXISTS Orders (
+  orderid INT AUTO_INCREMENT PRIMARY KEY,
+  UID INT NULL REFERENCES Users(Id),
+  company VARCHAR(50),
+  model VARCHAR(100),
+  Pid INT NULL REFERENCES phones(Id)
+);
