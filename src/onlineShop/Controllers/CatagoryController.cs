@@ -33,13 +33,16 @@ namespace ONLINESHOP.Controllers
             }   
 
 
-             return RedirectToAction("index");
+             return RedirectToAction("Index", "Home");
         }
         public ActionResult OppOadd(phone u)
         {
-            
-          
-            return RedirectToAction("index");
+            using (var db = new storedataEntities2())
+            {
+                db.phones.Add(u);
+                db.SaveChanges();
+            }
+            return RedirectToAction("Index", "Home");
         }
         
         public ActionResult iphone()
