@@ -44,9 +44,10 @@ case "${1:-}" in
     cd "${2:-.}" && exec mono "$ROOT/src/onlineShop.Desktop/bin/Debug/net48/onlineShop.exe" ;;
   test)
     dotnet build "$ROOT/tests/onlineShop.Tests"
+    dotnet build "$ROOT/src/onlineShop/ONLINESHOP.csproj"
     mkdir -p "$ROOT/build"
     ("$0" web > "$ROOT/build/web.log" 2>&1 &)
-    for _ in $(seq 120); do curl -sf -o /dev/null "http://127.0.0.1:$PORT/" && break; sleep 1; done
+    for _ in $(seq 120); do curl -sf -m 120 -o /dev/null "http://127.0.0.1:$PORT/" && break; sleep 1; done
     status=0
     # A fresh HOME: Mono's file dialog would start in the folder it remembers from an earlier run.
     HOME=$(mktemp -d) SHOP_URL="http://127.0.0.1:$PORT" xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe \
