@@ -138,7 +138,7 @@ namespace onlineShop.Tests
             Assert.Equal((2, 1080000m), (sales[0].Quantity, sales[0].TotalPrice));
             Assert.Equal(new[] { 6, 12, 14 }, SavedProducts().Take(3).Select(p => p.Stock));
             Assert.NotNull(Label(form, "Առկա: 6 հատ"));
-            Assert.Empty(All(form).OfType<Button>().Where(b => b.Text == RemoveText));
+            Assert.DoesNotContain(All(form).OfType<Button>(), b => b.Text == RemoveText);
             Assert.Equal("Ընդամենը: 0 ֏", Label(form, "Ընդամենը").Text);
         }
 

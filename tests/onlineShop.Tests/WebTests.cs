@@ -45,6 +45,8 @@ namespace onlineShop.Tests
 
         HttpResponseMessage Register(string email, string password) => Post("/Admin/registration1", "Name", "N" + fresh, "Email", email, "Password", password);
 
+        void LogIn(string email, string password) => Post("/Home/Login1", "Email", email, "Password", password);
+
         [Fact]
         public void PagesRender()
         {
@@ -68,9 +70,9 @@ namespace onlineShop.Tests
         {
             var email = fresh + "@shop.test";
             Register(email, "right");
-            Post("/Home/Login1", "Email", email, "Password", "wrong");
+            LogIn(email, "wrong");
             Assert.DoesNotContain("N" + fresh, Get("/"));
-            Post("/Home/Login1", "Email", email, "Password", "right");
+            LogIn(email, "right");
             Assert.Contains("Hello, N" + fresh, Get("/"));
         }
 
@@ -79,7 +81,7 @@ namespace onlineShop.Tests
         {
             var email = fresh + "@shop.test";
             Register(email, "pw");
-            Post("/Home/Login1", "Email", email, "Password", "pw");
+            LogIn(email, "pw");
             Assert.Contains("Hello, N" + fresh, Get("/"));
             Assert.DoesNotContain("N" + fresh, Get("/Home/logout"));
         }
@@ -98,7 +100,7 @@ namespace onlineShop.Tests
             Assert.EndsWith("/Admin/updation", Post("/Admin/AddNewProduct", form).RequestMessage.RequestUri.AbsolutePath);
             Assert.Equal(picture, client.GetByteArrayAsync("/Content/files/" + fresh + ".png").Result);
             Register(email, "pw");
-            Post("/Home/Login1", "Email", email, "Password", "pw");
+            LogIn(email, "pw");
             var page = Get("/Catagory/iphone");
             Assert.Contains("<img src=\"/Content/files/" + fresh + ".png\" alt=\"M" + fresh + "\"", page);
             return Regex.Match(page, "M" + fresh + "</b> 999\\s*<a href=\"/Catagory/AddToCart\\?pid=(\\d+)&amp;uid=\\d+\"").Groups[1].Value;
