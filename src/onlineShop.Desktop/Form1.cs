@@ -160,10 +160,9 @@ namespace onlineShop
             }
             catch (Exception ex)
             {
-                // After a load error the sample products are added to whatever the list holds at
-                // that point.
+                // After a load error the sample products are added only when no product was loaded.
                 MessageBox.Show("Տվյալների բեռնման սխալ: " + ex.Message);
-                SeedData();
+                if (products.Count == 0) SeedData();
             }
         }
 
@@ -356,6 +355,7 @@ namespace onlineShop
         /// </summary>
         private void RefreshShopProducts()
         {
+            foreach (Control old in flowProductsPanel.Controls.Cast<Control>().ToList()) old.Dispose();
             flowProductsPanel.Controls.Clear();
             foreach (var prod in products)
             {
@@ -431,6 +431,7 @@ namespace onlineShop
         /// </summary>
         private void RefreshCartUI()
         {
+            foreach (Control old in flowCartItems.Controls.Cast<Control>().ToList()) old.Dispose();
             flowCartItems.Controls.Clear();
             foreach (var item in cart)
             {
@@ -522,9 +523,10 @@ namespace onlineShop
                 if (decimal.TryParse(txtProdPrice.Text, out decimal price) && int.TryParse(txtProdStock.Text, out int stock))
                 {
                     // The preview picture is cloned so the new product does not share the Image
-                    // object that the preview box shows; with no picture chosen, a placeholder is
-                    // drawn from the entered name.
+                    // object that the preview box shows, and the preview is then cleared; with no
+                    // picture chosen, a placeholder is drawn from the entered name.
                     Image prodImg = picAdminPreview.Image != null ? (Image)picAdminPreview.Image.Clone() : CreatePlaceholderImage(txtProdName.Text, Color.DarkSlateBlue);
+                    using (Image shown = picAdminPreview.Image) picAdminPreview.Image = null;
                     products.Add(new Product { Id = nextProductId++, Name = txtProdName.Text, Category = txtProdCat.Text, Price = price, Stock = stock, ProductImage = prodImg, BadgeColor = Color.MediumPurple });
                     SaveDataToJson(); RefreshAdminGrid(); RefreshShopProducts();
                     MessageBox.Show("Նոր ապրանքը ավելացվեց!", "Տեղեկություն", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -545,9 +547,10 @@ namespace onlineShop
                     if (p != null && decimal.TryParse(txtProdPrice.Text, out decimal price) && int.TryParse(txtProdStock.Text, out int stock))
                     {
                         p.Name = txtProdName.Text; p.Category = txtProdCat.Text; p.Price = price; p.Stock = stock;
-                        // The picture is replaced only when the preview holds one; otherwise the
-                        // product keeps its current image.
+                        // The picture is replaced only when the preview holds one, which is then
+                        // cleared; otherwise the product keeps its current image.
                         if (picAdminPreview.Image != null) p.ProductImage = (Image)picAdminPreview.Image.Clone();
+                        using (Image shown = picAdminPreview.Image) picAdminPreview.Image = null;
                         SaveDataToJson(); RefreshAdminGrid(); RefreshShopProducts();
                         MessageBox.Show("Ապրանքը թարմացվեց!", "Տեղեկություն", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
@@ -582,7 +585,8 @@ namespace onlineShop
                 if (ofd.ShowDialog() == DialogResult.OK)
                 {
                     selectedImagePath = ofd.FileName;
-                    picAdminPreview.Image = Image.FromFile(selectedImagePath);
+                    using (Image shown = picAdminPreview.Image)
+                    using (Image picked = Image.FromFile(selectedImagePath)) picAdminPreview.Image = new Bitmap(picked);
                 }
             }
         }

@@ -51,7 +51,9 @@ namespace onlineShop.Tests
         /// Clicks the button; every other form that opens meanwhile (a message box) is handed to
         /// onDialog, by default closed. Returns how many such forms opened.
         /// </summary>
-        static int Click(Button button, Action<Form> onDialog = null)
+        static int Click(Button button, Action<Form> onDialog = null) => ClosingDialogs(button.PerformClick, onDialog);
+
+        static int ClosingDialogs(Action action, Action<Form> onDialog = null)
         {
             int dialogs = 0;
             var timer = new Timer { Interval = 300 };
@@ -64,7 +66,7 @@ namespace onlineShop.Tests
                 }
             };
             timer.Start();
-            button.PerformClick();
+            action();
             timer.Stop();
             Application.DoEvents();
             return dialogs;
@@ -187,7 +189,7 @@ namespace onlineShop.Tests
         }
 
         [Fact]
-        public void PickedPictureIsPreviewedAndGoesWithTheEditedProduct()
+        public void PickedPictureIsPreviewedAndGoesWithTheEditedProductOnly()
         {
             var picture = Path.Combine(dir, "pick.png");
             using (var bmp = new Bitmap(40, 30)) bmp.Save(picture);
@@ -201,6 +203,20 @@ namespace onlineShop.Tests
             Assert.Equal(new Size(40, 30), All(form).OfType<PictureBox>().Single().Image.Size);
             Click(Button(form, EditText));
             Assert.Equal(new Size(40, 30), SavedProducts()[0].ProductImage.Size);
+
+            Admin(form, -1, "New", "Cat", "5", "5");
+            Click(Button(form, AddText));
+            Assert.Equal(new Size(220, 130), SavedProducts().Last().ProductImage.Size);
+        }
+
+        [Fact]
+        public void AnUnreadableSalesFileShowsTheErrorAndAddsNoSampleProducts()
+        {
+            Start().Close();
+            File.WriteAllText(Path.Combine(dir, "sales.json"), "[{");
+            Assert.Equal(1, ClosingDialogs(() => Start()));
+            Assert.Equal(Enumerable.Range(1, 6), SavedProducts().Select(p => p.Id));
+            Assert.Equal("[{", File.ReadAllText(Path.Combine(dir, "sales.json")));
         }
 
         [Fact]

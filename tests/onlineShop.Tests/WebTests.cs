@@ -47,6 +47,13 @@ namespace onlineShop.Tests
 
         void LogIn(string email, string password) => Post("/Home/Login1", "Email", email, "Password", password);
 
+        void LogInAsAdmin(string email)
+        {
+            Register(email, "pw");
+            Query("UPDATE Users SET Type = 'admin' WHERE Email = @p0", email);
+            LogIn(email, "pw");
+        }
+
         [Fact]
         public void PagesRender()
         {
@@ -86,21 +93,21 @@ namespace onlineShop.Tests
             Assert.DoesNotContain("N" + fresh, Get("/Home/logout"));
         }
 
+        HttpResponseMessage Upload(string fileName, byte[] picture) => Post("/Admin/AddNewProduct", new MultipartFormDataContent
+        {
+            { new StringContent("iphone"), "company" }, { new StringContent("M" + fresh), "model" }, { new StringContent("999"), "price" },
+            { new ByteArrayContent(picture), "file", fileName }
+        });
+
         /// <summary>
-        /// Uploads an iphone with a picture and returns its id read from the catalogue's cart link.
+        /// Uploads an iphone with a picture as an admin and returns its id read from the catalogue's cart link.
         /// </summary>
         string AddIphone(string email)
         {
             var picture = new byte[] { 137, 80, 78, 71, 1, 2, 3 };
-            var form = new MultipartFormDataContent
-            {
-                { new StringContent("iphone"), "company" }, { new StringContent("M" + fresh), "model" }, { new StringContent("999"), "price" },
-                { new ByteArrayContent(picture), "file", fresh + ".png" }
-            };
-            Assert.EndsWith("/Admin/updation", Post("/Admin/AddNewProduct", form).RequestMessage.RequestUri.AbsolutePath);
+            LogInAsAdmin(email);
+            Assert.EndsWith("/Admin/updation", Upload(fresh + ".png", picture).RequestMessage.RequestUri.AbsolutePath);
             Assert.Equal(picture, client.GetByteArrayAsync("/Content/files/" + fresh + ".png").Result);
-            Register(email, "pw");
-            LogIn(email, "pw");
             var page = Get("/Catagory/iphone");
             Assert.Contains("<img src=\"/Content/files/" + fresh + ".png\" alt=\"M" + fresh + "\"", page);
             return Regex.Match(page, "M" + fresh + "</b> 999\\s*<a href=\"/Catagory/AddToCart\\?pid=(\\d+)&amp;uid=\\d+\"").Groups[1].Value;
@@ -109,22 +116,33 @@ namespace onlineShop.Tests
         [Fact]
         public void UploadStoresThePictureAndThePhoneAppearsInTheCatalogue()
         {
+            Assert.EndsWith("/Home/Login", Upload(fresh + ".png", new byte[] { 1 }).RequestMessage.RequestUri.AbsolutePath);
+            Assert.Equal(0L, Query("SELECT COUNT(*) FROM phones WHERE model = @p0", "M" + fresh));
             Assert.NotEmpty(AddIphone(fresh + "@shop.test"));
+            Upload(fresh + ".txt", new byte[] { 1 });
+            Assert.Equal(1L, Query("SELECT COUNT(*) FROM phones WHERE model = @p0", "M" + fresh));
         }
 
         [Fact]
-        public void AddToCartStoresACartRowAndEndsOnAPage()
+        public void AddToCartStoresACartRowForTheLoggedInUserAndEndsOnAPage()
         {
             var email = fresh + "@shop.test";
             var pid = AddIphone(email);
             var uid = Query("SELECT Id FROM Users WHERE Email = @p0", email);
+            Get("/Home/logout");
+            Register("b" + email, "pw");
+            LogIn("b" + email, "pw");
             Assert.Contains("</html>", Get($"/Catagory/AddToCart?pid={pid}&uid={uid}"));
-            Assert.Equal(1L, Query("SELECT COUNT(*) FROM Carts WHERE Pid = @p0 AND Uid = @p1", pid, uid));
+            Assert.Equal(0L, Query("SELECT COUNT(*) FROM Carts WHERE Pid = @p0 AND Uid = @p1", pid, uid));
+            Assert.Equal(1L, Query("SELECT COUNT(*) FROM Carts WHERE Pid = @p0 AND Uid = @p1", pid, Query("SELECT Id FROM Users WHERE Email = @p0", "b" + email)));
         }
 
         [Fact]
-        public void OppOAddStoresThePhone()
+        public void OppOAddStoresThePhoneForAnAdminOnly()
         {
+            Assert.EndsWith("/Home/Login", Post("/Catagory/OppOadd", "company", "OppO", "model", "R" + fresh, "price", "450").RequestMessage.RequestUri.AbsolutePath);
+            Assert.Equal(0L, Query("SELECT COUNT(*) FROM phones WHERE model = @p0", "R" + fresh));
+            LogInAsAdmin(fresh + "@shop.test");
             var response = Post("/Catagory/OppOadd", "company", "OppO", "model", "R" + fresh, "price", "450");
             Assert.Equal(200, (int)response.StatusCode);
             Assert.Equal(450, Query("SELECT price FROM phones WHERE company = 'OppO' AND model = @p0", "R" + fresh));

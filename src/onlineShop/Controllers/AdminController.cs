@@ -34,6 +34,7 @@ namespace ONLINESHOP.Controllers
         [HttpPost]
         public ActionResult AddNewProduct(phone p)
         {
+            if ((string)Session["Type"] != "admin") return new HttpUnauthorizedResult();
 
            System.Web.HttpPostedFileBase file= Request.Files[0];
            obj.AddnewProduct(p, file);

@@ -27,7 +27,7 @@ namespace ONLINESHOP.Controllers
             {
                 Cart c = new Cart();
                 c.Pid = int.Parse(pid);
-                c.Uid= int.Parse(uid);
+                c.Uid= (int)Session["Id"];
                 db.Carts.Add(c);
                 db.SaveChanges();
             }   
@@ -37,6 +37,7 @@ namespace ONLINESHOP.Controllers
         }
         public ActionResult OppOadd(phone u)
         {
+            if ((string)Session["Type"] != "admin") return new HttpUnauthorizedResult();
             using (var db = new storedataEntities2())
             {
                 db.phones.Add(u);

@@ -48,6 +48,7 @@ namespace ONLINESHOP.Controllers
 
                     Session["name"] = Username.Name;
                     Session["Id"] = Username.Id;
+                    Session["Type"] = Username.Type;
                 }
 
                 return RedirectToAction("index");
@@ -59,7 +60,7 @@ namespace ONLINESHOP.Controllers
 
         public ActionResult logout()
         {
-            Session["name"] = null;
+            Session.Clear();
             return RedirectToAction("index");
         }
 

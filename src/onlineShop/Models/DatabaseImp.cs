@@ -27,7 +27,9 @@ namespace ONLINESHOP.Models
             {
                 string newfile = null;
                 string[] filenew = file.FileName.Split('\\');
-                newfile = filenew[filenew.Length - 1];
+                newfile = System.IO.Path.GetFileName(filenew[filenew.Length - 1]);
+                if (!new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains(System.IO.Path.GetExtension(newfile).ToLowerInvariant()))
+                    throw new ArgumentException("Only a picture can be uploaded: " + newfile);
                 string name = "~/Content/files/" + newfile;
                 string path = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory + "Content\\files\\", newfile);
                 p.path = name;
@@ -49,7 +51,7 @@ namespace ONLINESHOP.Models
                 bool flag = false;
                 User u = db1.Users
 
-                  .First(x => x.Email.Equals(email));
+                  .FirstOrDefault(x => x.Email.Equals(email));
                 if (u != null)
                 {
 
@@ -63,7 +65,7 @@ namespace ONLINESHOP.Models
             }
             catch (Exception e)
             {
-                return true;
+                return false;
             }
             finally
             {
