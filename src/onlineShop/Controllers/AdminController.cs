@@ -7,11 +7,11 @@ namespace ONLINESHOP.Controllers
     public class AdminController : Controller
     {
         // GET: /Admin/
-        Idatabase1 obj;
+        Idatabase1 database;
         storedataEntities2 db = new storedataEntities2();
-        public AdminController(Idatabase1 dep)
+        public AdminController(Idatabase1 database)
         {
-            obj = dep;
+            this.database = database;
         }
         public ActionResult registration()
         {
@@ -20,7 +20,7 @@ namespace ONLINESHOP.Controllers
         [HttpPost]
         public ActionResult registration1(User u)
         {
-            obj.updation(u);
+            database.AddUser(u);
             return RedirectToAction("registration");
         }
 
@@ -37,7 +37,7 @@ namespace ONLINESHOP.Controllers
             if ((string)Session["Type"] != "admin") return new HttpUnauthorizedResult();
 
            System.Web.HttpPostedFileBase file= Request.Files[0];
-           obj.AddnewProduct(p, file);
+           database.AddnewProduct(p, file);
             return RedirectToAction("updation");
         }
     }

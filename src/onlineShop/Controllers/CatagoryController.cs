@@ -9,12 +9,12 @@ namespace ONLINESHOP.Controllers
     public class CatagoryController : Controller
     {
         // GET: /Catagory/
-        Idatabase1 obj;
+        Idatabase1 database;
         storedataEntities2  db = new storedataEntities2();
 
-        public CatagoryController(Idatabase1 dep)
+        public CatagoryController(Idatabase1 database)
         {
-            obj = dep;
+            this.database = database;
         }
         public ActionResult OppO()
         {
@@ -35,12 +35,12 @@ namespace ONLINESHOP.Controllers
 
              return RedirectToAction("Index", "Home");
         }
-        public ActionResult OppOadd(phone u)
+        public ActionResult OppOadd(phone p)
         {
             if ((string)Session["Type"] != "admin") return new HttpUnauthorizedResult();
             using (var db = new storedataEntities2())
             {
-                db.phones.Add(u);
+                db.phones.Add(p);
                 db.SaveChanges();
             }
             return RedirectToAction("Index", "Home");

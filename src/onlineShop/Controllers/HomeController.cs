@@ -9,11 +9,11 @@ namespace ONLINESHOP.Controllers
     public class HomeController : Controller
     {
         // GET: /Home/
-        Idatabase1 obj1;
+        Idatabase1 database;
         storedataEntities2 db = new storedataEntities2();
-        public HomeController(Idatabase1 dep)
+        public HomeController(Idatabase1 database)
         {
-            obj1 = dep;
+            this.database = database;
         }
 
         public ViewResult Index()
@@ -33,22 +33,22 @@ namespace ONLINESHOP.Controllers
 
         public JsonResult validEmail(string email)
         {
-            bool p = obj1.checkValidEmail(email);
+            bool p = database.checkValidEmail(email);
             return Json(p, JsonRequestBehavior.AllowGet);
         }
         [HttpPost]
         public ActionResult Login1(User u)
         {
-            bool p = obj1.loginvalidation(u);
+            bool p = database.loginvalidation(u);
             if (p)
             {
                 using (var db = new storedataEntities2())
                 {
-                    User Username = db.Users.First(x => x.Email == u.Email);
+                    User user = db.Users.First(x => x.Email == u.Email);
 
-                    Session["name"] = Username.Name;
-                    Session["Id"] = Username.Id;
-                    Session["Type"] = Username.Type;
+                    Session["name"] = user.Name;
+                    Session["Id"] = user.Id;
+                    Session["Type"] = user.Type;
                 }
 
                 return RedirectToAction("index");

@@ -8,7 +8,7 @@ namespace ONLINESHOP.Models
     public class DatabaseImp : Idatabase1
     {
 
-        public void updation(User u)
+        public void AddUser(User u)
         {
             using (var db =new storedataEntities2())
             {
@@ -25,14 +25,14 @@ namespace ONLINESHOP.Models
         {
             using (var db = new storedataEntities2())
             {
-                string newfile = null;
-                string[] filenew = file.FileName.Split('\\');
-                newfile = System.IO.Path.GetFileName(filenew[filenew.Length - 1]);
-                if (!new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains(System.IO.Path.GetExtension(newfile).ToLowerInvariant()))
-                    throw new ArgumentException("Only a picture can be uploaded: " + newfile);
-                string name = "~/Content/files/" + newfile;
-                string path = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory + "Content\\files\\", newfile);
-                p.path = name;
+                string fileName = null;
+                string[] pathParts = file.FileName.Split('\\');
+                fileName = System.IO.Path.GetFileName(pathParts[pathParts.Length - 1]);
+                if (!new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains(System.IO.Path.GetExtension(fileName).ToLowerInvariant()))
+                    throw new ArgumentException("Only a picture can be uploaded: " + fileName);
+                string virtualPath = "~/Content/files/" + fileName;
+                string path = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory + "Content\\files\\", fileName);
+                p.path = virtualPath;
                 file.SaveAs(path);
                 db.phones.Add(p);
                 db.SaveChanges();
@@ -44,12 +44,12 @@ namespace ONLINESHOP.Models
         public bool checkValidEmail(string email)
         {
 
-            var db1 = new storedataEntities2();
+            var db = new storedataEntities2();
 
             try
             {
                 bool flag = false;
-                User u = db1.Users
+                User u = db.Users
 
                   .FirstOrDefault(x => x.Email.Equals(email));
                 if (u != null)
@@ -69,7 +69,7 @@ namespace ONLINESHOP.Models
             }
             finally
             {
-                db1.Dispose();
+                db.Dispose();
             }
         }
 

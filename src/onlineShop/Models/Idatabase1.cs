@@ -4,7 +4,7 @@ namespace ONLINESHOP.Models
 {
     public interface Idatabase1
     {
-        void updation(User u);
+        void AddUser(User u);
         bool loginvalidation(User o);
         void AddnewProduct(phone p, HttpPostedFileBase file);
         void addtocart(int id);
