@@ -36,8 +36,7 @@ namespace ONLINESHOP.Controllers
         {
             if ((string)Session["Type"] != "admin") return new HttpUnauthorizedResult();
 
-           System.Web.HttpPostedFileBase file= Request.Files[0];
-           database.AddnewProduct(p, file);
+           database.AddnewProduct(p, Request.Files[0]);
             return RedirectToAction("updation");
         }
     }

@@ -1,5 +1,4 @@
 using ONLINESHOP.Models;
-using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
@@ -49,8 +48,7 @@ namespace ONLINESHOP.Controllers
         public ActionResult iphone()
         {
             var res = from y in db.phones where y.company == "iphone" select y;
-            List<phone> p = res.ToList();
-            return View(p);
+            return View(res.ToList());
          }
         public ActionResult htc()
         {

@@ -33,14 +33,12 @@ namespace ONLINESHOP.Controllers
 
         public JsonResult validEmail(string email)
         {
-            bool p = database.checkValidEmail(email);
-            return Json(p, JsonRequestBehavior.AllowGet);
+            return Json(database.checkValidEmail(email), JsonRequestBehavior.AllowGet);
         }
         [HttpPost]
         public ActionResult Login1(User u)
         {
-            bool p = database.loginvalidation(u);
-            if (p)
+            if (database.loginvalidation(u))
             {
                 using (var db = new storedataEntities2())
                 {

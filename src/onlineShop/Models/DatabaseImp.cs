@@ -25,9 +25,8 @@ namespace ONLINESHOP.Models
         {
             using (var db = new storedataEntities2())
             {
-                string fileName = null;
                 string[] pathParts = file.FileName.Split('\\');
-                fileName = System.IO.Path.GetFileName(pathParts[pathParts.Length - 1]);
+                string fileName = System.IO.Path.GetFileName(pathParts[pathParts.Length - 1]);
                 if (!new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains(System.IO.Path.GetExtension(fileName).ToLowerInvariant()))
                     throw new ArgumentException("Only a picture can be uploaded: " + fileName);
                 string virtualPath = "~/Content/files/" + fileName;
@@ -48,22 +47,12 @@ namespace ONLINESHOP.Models
 
             try
             {
-                bool flag = false;
                 User u = db.Users
 
                   .FirstOrDefault(x => x.Email.Equals(email));
-                if (u != null)
-                {
-
-                    flag = false;
-                }
-                else
-                {
-                    flag = true;
-                }
-                return flag;
+                return u == null;
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return false;
             }
@@ -78,7 +67,6 @@ namespace ONLINESHOP.Models
             var db = new storedataEntities2();
             try
             {
-                bool flag = true;
                 try
                 {
                     User u = db.Users
@@ -87,9 +75,9 @@ namespace ONLINESHOP.Models
                     {
                         return false;
                     }
-                    return flag;
+                    return true;
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                     return false;
                 }
