@@ -196,7 +196,7 @@ namespace onlineShop
                 using (Brush b = new SolidBrush(Color.White))
                 {
                     SizeF size = g.MeasureString(text, f);
-                    g.DrawString(text, f, b, (220 - size.Width) / 2, (130 - size.Height) / 2);
+                    g.DrawString(text, f, b, (bmp.Width - size.Width) / 2, (bmp.Height - size.Height) / 2);
                 }
             }
             return bmp;
@@ -287,7 +287,7 @@ namespace onlineShop
             pageShop = new Panel();
 
             cartSidePanel = new Panel { Dock = DockStyle.Right, Width = 330, BackColor = Color.FromArgb(22, 24, 34), Padding = new Padding(12) };
-            Label lblCH = new Label { Text = "🛍️ Ձեր Զամբյուղը", Dock = DockStyle.Top, Height = 45, Font = new Font("Segoe UI", 13f, FontStyle.Bold), ForeColor = Color.White };
+            Label lblCartTitle = new Label { Text = "🛍️ Ձեր Զամբյուղը", Dock = DockStyle.Top, Height = 45, Font = new Font("Segoe UI", 13f, FontStyle.Bold), ForeColor = Color.White };
 
             // Cart rows stack top to bottom with no wrapping, and the panel scrolls once they
             // overflow.
@@ -317,7 +317,7 @@ namespace onlineShop
             // edge-docked controls are laid out first and the list gets the space left between
             // them.
             cartSidePanel.Controls.Add(flowCartItems);
-            cartSidePanel.Controls.Add(lblCH);
+            cartSidePanel.Controls.Add(lblCartTitle);
             cartSidePanel.Controls.Add(checkoutPanel);
 
             Panel webContainer = new Panel { Dock = DockStyle.Fill, AutoScroll = true };
@@ -387,10 +387,7 @@ namespace onlineShop
                 };
                 btnAdd.FlatAppearance.BorderSize = 0;
 
-                // A local copy is captured so each button's handler adds the product of its own
-                // card.
-                var currentProd = prod;
-                btnAdd.Click += (s, e) => AddToCart(currentProd);
+                btnAdd.Click += (s, e) => AddToCart(prod);
 
                 card.Controls.Add(topBar);
                 card.Controls.Add(pb);
@@ -443,10 +440,9 @@ namespace onlineShop
                 Button btnRem = new Button { Text = "❌", Location = new Point(245, 12), Width = 32, Height = 32, FlatStyle = FlatStyle.Flat, ForeColor = Color.Tomato, Cursor = Cursors.Hand };
                 btnRem.FlatAppearance.BorderSize = 0;
 
-                var currentItem = item;
                 // Removing a row drops the whole line, whatever its quantity, and then rebuilds
                 // the list.
-                btnRem.Click += (s, e) => { cart.Remove(currentItem); RefreshCartUI(); };
+                btnRem.Click += (s, e) => { cart.Remove(item); RefreshCartUI(); };
 
                 row.Controls.Add(lblDesc);
                 row.Controls.Add(btnRem);
@@ -504,13 +500,13 @@ namespace onlineShop
             txtProdPrice = CreateField("Գին (֏):", controlsPanel, 120);
             txtProdStock = CreateField("Քանակ պահեստում:", controlsPanel, 175);
 
-            Label lblR = new Label { Text = "Ապրանքի Նկար:", Top = 230, Left = 15, AutoSize = true, ForeColor = Color.LightGray };
+            Label lblImage = new Label { Text = "Ապրանքի Նկար:", Top = 230, Left = 15, AutoSize = true, ForeColor = Color.LightGray };
             picAdminPreview = new PictureBox { Top = 255, Left = 15, Size = new Size(100, 70), BackColor = Color.FromArgb(35, 38, 55), SizeMode = PictureBoxSizeMode.Zoom, BorderStyle = BorderStyle.FixedSingle };
             Button btnBrowse = new Button { Text = "🖼️ Ընտրել Նկար", Top = 270, Left = 130, Width = 180, Height = 40, BackColor = Color.FromArgb(0, 206, 201), ForeColor = Color.Black, FlatStyle = FlatStyle.Flat, Font = new Font("Segoe UI", 9.5f, FontStyle.Bold), Cursor = Cursors.Hand };
             btnBrowse.FlatAppearance.BorderSize = 0;
             btnBrowse.Click += BtnBrowseImg_Click;
 
-            controlsPanel.Controls.Add(lblR); controlsPanel.Controls.Add(picAdminPreview); controlsPanel.Controls.Add(btnBrowse);
+            controlsPanel.Controls.Add(lblImage); controlsPanel.Controls.Add(picAdminPreview); controlsPanel.Controls.Add(btnBrowse);
 
             Button btnAdd = CreateActionButton("➕ Ավելացնել", Color.FromArgb(0, 184, 148), 345, controlsPanel);
             Button btnEdit = CreateActionButton("✏️ Խմբագրել", Color.FromArgb(253, 203, 110), 395, controlsPanel);
